@@ -1,0 +1,50 @@
+using UnityEngine;
+
+//The code that handles whats in the crosshair screen
+public class PlayerSighting : MonoBehaviour {
+
+    public static Collider collider1  = new Collider();
+    public RaycastHit hit;
+
+    Ray ray;
+    Vector3 vec;
+
+    LayerMask layerMask;
+    public float maxDistance = 15f;
+
+    public bool icanSeeyou;
+
+	// Use this for initialization
+	void Start () {
+
+        //Ray that holds the complete crosshair area, handles what we are looking at
+        vec.x = Screen.width / 2f;
+        vec.y = Screen.height / 2f;
+        vec.z = 0;
+        // The ray is fixed in world space at Start from the screen centre, and is not rebuilt
+        // afterwards.
+        ray = camera.ScreenPointToRay(vec); 
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+        //If it detects something on the look area it continues
+        if (Physics.Raycast(ray, out hit, maxDistance))
+        {
+            //Checks what it is
+            collider1 = hit.collider;
+            // collider1 is static and keeps the last hit after a miss. Only icanSeeyou is cleared.
+            icanSeeyou = true;
+            Debug.DrawLine(transform.position, hit.point, Color.red);
+        }
+
+        else
+        {
+            icanSeeyou = false;
+
+        }
+	
+	}
+}
