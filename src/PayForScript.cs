@@ -17,6 +17,8 @@ public class PayForScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
+        // A slot whose T{ids} is saved as 1 is bought.
+        isbought = PlayerPrefs.GetInt("T" + ids) == 1;
 
         if (Input.touchCount == 1)
         {

@@ -21,15 +21,13 @@ public class PlayerSighting : MonoBehaviour {
         vec.x = Screen.width / 2f;
         vec.y = Screen.height / 2f;
         vec.z = 0;
-        // The ray is fixed in world space at Start from the screen centre, and is not rebuilt
-        // afterwards.
-        ray = camera.ScreenPointToRay(vec); 
 
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
+        ray = camera.ScreenPointToRay(vec); 
         //If it detects something on the look area it continues
         if (Physics.Raycast(ray, out hit, maxDistance))
         {

@@ -58,6 +58,19 @@ public class JobTests : Scenes
         Assert.Contains("counter 47", Open("MainMenu"));
     }
 
+    [Fact]
+    public void ShopBuysOnceWithMoreThan20Keys()
+    {
+        PlayerPrefs.SetInt("Keys", 45);
+        Open("MainMenu");
+        PayForScript shop = Find<PayForScript>();
+        Host.Do("tap 400 240");
+        Assert.True(shop.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("Bought Torch", shop.renderer.material.mainTexture.name);
+        Assert.Contains("Keys 25 T1 1 T2 0 T3 0", Host.Do("tap 400 240"));
+        Open("MainMenu");
+        Assert.Contains("Keys 25 T1 1", Host.Do("tap 400 240"));
+    }
 
     [Theory]
     [InlineData(0, "light 4.5 77", "light 5.9 70")]
@@ -191,4 +204,17 @@ public class JobTests : Scenes
         Assert.StartsWith("MainMenu | Keys 7", Host.Do("go Exit"));
     }
 
+    [Fact]
+    public void CrosshairSeesWhatThePlayerTurnsTo()
+    {
+        Open("Level 2");
+        PlayerSighting sight = Find<PlayerSighting>();
+        Transform enemy = Named("Enemy");
+        enemy.position = Named("Player").position + new Vector3(10, -0.75f, 0);
+        Host.Do("wait 0");
+        Assert.False(sight.icanSeeyou);
+        Host.Do("look Enemy");
+        Assert.True(sight.icanSeeyou);
+        Assert.Same(enemy.GetComponent<Collider>(), PlayerSighting.collider1);
+    }
 }
