@@ -147,7 +147,7 @@ namespace UnityEngine
         public static void DeleteAll() { ints.Clear(); }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
