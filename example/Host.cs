@@ -83,8 +83,7 @@ public static class Host
     {
         Follow();
         Engine.Frame();
-        if (Application.loadedLevelName == scene) Follow();
-        else
+        if (Application.loadedLevelName != scene)
         {
             Load(Application.loadedLevelName);
             Step();
