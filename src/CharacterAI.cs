@@ -76,6 +76,7 @@ public class CharacterAI : MonoBehaviour {
     public bool isVisible;
     public AudioClip enemySightedSound;
     private bool hasPlayedSeenSound;
+    private bool isPlayingAnimation;
     private float reduceDistanceAmount;
     public PlayerHealthScript playerHealthScript;
     public float increaseSpeedAmount = 0.2f;
@@ -326,9 +327,11 @@ public class CharacterAI : MonoBehaviour {
 					    myState = NPC.Idle;
                         playerHealthScript.DecreaseHealth();
 
-                        // Restarted every frame while in sight, and each run picks a new Rand
-                        // value.
-                        StartCoroutine("PlayRandomAnimation");
+                        // One pick at a time: the next comes once the last one's 3 seconds are up.
+                        if (!isPlayingAnimation)
+                        {
+                            StartCoroutine("PlayRandomAnimation");
+                        }
 
                         // Plays once per sighting. The flag is reset only when the enemy leaves
                         // view.
@@ -468,8 +471,8 @@ public class CharacterAI : MonoBehaviour {
 	//object must be tagged as ground or named Terrain for this to work
 	void OnCollisionEnter(Collision collision) 
 	{
-		// Enter accepts tag Ground or name Terrain, while Stay and Exit test name Floor or
-		// Terrain. Ground that is only tagged sets the flag but never clears it.
+		// Enter accepts tag Ground or name Terrain, Stay tests name Floor or Terrain, and Exit
+		// takes any of them.
 		if(collision.collider.tag == "Ground" || collision.collider.gameObject.name == "Terrain") 
 		{
 			isGrounded = true;
@@ -485,10 +488,10 @@ public class CharacterAI : MonoBehaviour {
     }
 	
 	//set grounded boolean to false when object is no longer colliding with the ground
-	//object must be named Floor or Terrain for this to work
+	//object must be tagged as ground or named Floor or Terrain for this to work
 	void OnCollisionExit(Collision collision) 
 	{
-		if(collision.collider.gameObject.name == "Floor" || collision.collider.gameObject.name == "Terrain") 
+		if(collision.collider.tag == "Ground" || collision.collider.gameObject.name == "Floor" || collision.collider.gameObject.name == "Terrain") 
 		{
 			isGrounded = false;
 		}		
@@ -499,10 +502,12 @@ public class CharacterAI : MonoBehaviour {
 	/// </summary>
 	IEnumerator PlayRandomAnimation()
 	{
+        isPlayingAnimation = true;
         int rndDir = Random.Range(0, 3);
         anim.SetInteger("Rand", rndDir);
 
         yield return new WaitForSeconds(3f);
+        isPlayingAnimation = false;
 	}
 
 }

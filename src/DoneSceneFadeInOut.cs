@@ -50,10 +50,10 @@ public class DoneSceneFadeInOut : MonoBehaviour {
         if (guiTexture.color.a >= .98f)
         {
             print("Fading...");
-        }
 
-        // The level load is requested on every call, whatever the alpha.
-        Application.LoadLevel(Scene);
+            // The level loads once the texture is almost black.
+            Application.LoadLevel(Scene);
+        }
 
     }
 	 
@@ -83,6 +83,10 @@ public class DoneSceneFadeInOut : MonoBehaviour {
     {
         // Make sure the texture is enabled.
         guiTexture.enabled = true;
+
+        // The fade in stops, and Update goes on fading out until the level loads.
+        sceneStarting = false;
+        endScene = true;
         
         // Start fading towards black.
         FadeToBlack();

@@ -21,8 +21,10 @@ public class KeyCollide : MonoBehaviour {
     //and makes sure the enemy teleports to another spot near the player
     void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "Player")
+        // Counted once: the key can be touched again until it is destroyed.
+        if (other.tag == "Player" && !hasPlayed)
         {
+            hasPlayed = true;
             // LocalGameController.Update caps this at 6.
             lg.KeyInventory = lg.KeyInventory + 1;
             ai.ReduceDistance();

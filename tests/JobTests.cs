@@ -21,16 +21,20 @@ public class JobTests : Scenes
     }
 
     [Fact]
-    public void IntroTriggerFadesTowardBlackAndLoadsTheScene()
+    public void IntroTriggerFadesToBlackThenLoadsTheScene()
     {
+        Open("Level 1");
+        Host.Do("set IntroTrigger TriggerScene true");
+        Assert.StartsWith("Level 2", Host.Do("wait 3"));
         Open("Level 1");
         DoneSceneFadeInOut fader = Find<DoneSceneFadeInOut>();
         IntroTrigger trigger = Find<IntroTrigger>();
         Host.Do("wait 2");
-        Assert.StartsWith("Level 2", Host.Do("set IntroTrigger TriggerScene true"));
+        Assert.EndsWith("fader 0.03", Host.Do("set IntroTrigger TriggerScene true"));
         Assert.False(trigger.TriggerScene);
         Assert.True(fader.guiTexture.enabled);
-        Assert.Equal(0.03f, fader.guiTexture.color.a, 4);
+        Assert.StartsWith("Level 1", Host.Do("wait 2.5"));
+        Assert.StartsWith("Level 2", Host.Do("wait 0.06"));
     }
 
     [Fact]
@@ -131,22 +135,30 @@ public class JobTests : Scenes
     }
 
     [Fact]
-    public void EnemyInSightIdlesDrainsAndPlaysItsSoundOncePerSighting()
+    public void EnemyInSightIdlesDrainsPicksAnAnimationEvery3sAndPlaysItsSoundOncePerSighting()
     {
         Open("Level 2");
         CharacterAI ai = Find<CharacterAI>();
-        HashSet<int> picked = new HashSet<int>();
-        for (int i = 0; i < 50; i++)
+        Assert.Contains("enemy Idle", Host.Do("look Enemy"));
+        int first = ai.anim.GetInteger("Rand");
+        for (int i = 0; i < 49; i++)
         {
-            Assert.Contains("enemy Idle", Host.Do("look Enemy"));
-            picked.Add(ai.anim.GetInteger("Rand"));
+            Assert.Contains("enemy Idle", Host.Do("wait 0"));
+            Assert.Equal(first, ai.anim.GetInteger("Rand"));
         }
-        Assert.Equal(new HashSet<int> { 0, 1, 2 }, picked);
         Assert.Equal(40f, Find<PlayerHealthScript>().health, 3);
         Assert.Equal(1, ai.audio.plays);
         Host.Do("look KeySpawn1");
         Host.Do("look Enemy");
         Assert.Equal(2, ai.audio.plays);
+        Host.Do("set Player health 1000");
+        HashSet<int> picked = new HashSet<int>();
+        for (int i = 0; i < 30; i++)
+        {
+            Host.Do("wait 3");
+            picked.Add(ai.anim.GetInteger("Rand"));
+        }
+        Assert.Equal(new HashSet<int> { 0, 1, 2 }, picked);
     }
 
     [Theory]
