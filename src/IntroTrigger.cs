@@ -20,7 +20,8 @@ public class IntroTrigger : MonoBehaviour {
         if (TriggerScene)
         {
 
-            // EndScene starts the fade out that loads the next level. The flag is cleared so it fires once per setting.
+            // EndScene starts the fade out that loads the next level. The flag is cleared so it
+            // fires once per setting.
             ds.EndScene();
             TriggerScene = false;
 
