@@ -503,8 +503,8 @@ public class CharacterAI : MonoBehaviour {
 	IEnumerator PlayRandomAnimation()
 	{
         isPlayingAnimation = true;
-        int rndDir = Random.Range(0, 3);
-        anim.SetInteger("Rand", rndDir);
+        int randomAnimation = Random.Range(0, 3);
+        anim.SetInteger("Rand", randomAnimation);
 
         yield return new WaitForSeconds(3f);
         isPlayingAnimation = false;
