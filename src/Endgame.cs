@@ -20,8 +20,8 @@ public class Endgame : MonoBehaviour {
             print (other.tag);
             // Adds this run's keys to the banked total. GetInt returns 0 when nothing has been
             // saved yet.
-            int a = PlayerPrefs.GetInt("Keys");
-            PlayerPrefs.SetInt("Keys", a + lg.KeyInventory);
+            int keys = PlayerPrefs.GetInt("Keys");
+            PlayerPrefs.SetInt("Keys", keys + lg.KeyInventory);
 
             Application.LoadLevel("MainMenu");
 

@@ -19,20 +19,20 @@ public class KeyCount : MonoBehaviour {
     {
 
         //gets the total keys from the playerprefs
-        int a = PlayerPrefs.GetInt("Keys");
+        int keys = PlayerPrefs.GetInt("Keys");
 
 
         // Selector 1 shows the units digit and 2 the tens. For 47 keys that gives 7 and 4, and
         // totals over 99 show only the last two digits.
         if (Selector == 1)
         {
-            Holder = (a / 1) % 10;
+            Holder = (keys / 1) % 10;
             anim.SetInteger("Value", Holder);
         }
 
         if (Selector == 2)
         {
-            Holder = (a / 10) % 10;
+            Holder = (keys / 10) % 10;
             anim.SetInteger("Value", Holder);
         }
         

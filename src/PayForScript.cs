@@ -58,14 +58,14 @@ public class PayForScript : MonoBehaviour {
                 // Needs strictly more than 20 keys, so exactly 20 buys nothing. A buy costs 20,
                 // taking 35 down to 15, and stores T1, T2 or T3 as 1. ids outside 1 to 3 spend
                 // nothing.
-                int a = PlayerPrefs.GetInt("Keys");
+                int keys = PlayerPrefs.GetInt("Keys");
                 
                 switch(ids)
                 {
                     case 1:
 
                         PlayerPrefs.SetInt("T1", 1);
-                        PlayerPrefs.SetInt("Keys", a - 20);
+                        PlayerPrefs.SetInt("Keys", keys - 20);
                         renderer.material.mainTexture = Tex;
 
                     break;
@@ -73,7 +73,7 @@ public class PayForScript : MonoBehaviour {
                     case 2:
 
                         PlayerPrefs.SetInt("T2", 1);
-                        PlayerPrefs.SetInt("Keys", a - 20);
+                        PlayerPrefs.SetInt("Keys", keys - 20);
                         renderer.material.mainTexture = Tex;
 
                         break;
@@ -81,7 +81,7 @@ public class PayForScript : MonoBehaviour {
                     case 3:
 
                         PlayerPrefs.SetInt("T3", 1);
-                        PlayerPrefs.SetInt("Keys", a - 20);
+                        PlayerPrefs.SetInt("Keys", keys - 20);
                         renderer.material.mainTexture = Tex;
                     break;
 

@@ -87,9 +87,9 @@ public class PlayerHealthScript : MonoBehaviour {
 
             Debug.Log("Player is OUT OF HEALTH");
           
-            int a = PlayerPrefs.GetInt("Keys");
+            int keys = PlayerPrefs.GetInt("Keys");
             // Keys collected so far are banked on death, as Endgame does on escape.
-            PlayerPrefs.SetInt("Keys", a + lg.KeyInventory);
+            PlayerPrefs.SetInt("Keys", keys + lg.KeyInventory);
 
             Application.LoadLevel("MainMenu");
         
