@@ -7,7 +7,7 @@ public class PlayerSighting : MonoBehaviour {
     public RaycastHit hit;
 
     Ray ray;
-    Vector3 vec;
+    Vector3 screenCentre;
 
     LayerMask layerMask;
     public float maxDistance = 15f;
@@ -18,16 +18,16 @@ public class PlayerSighting : MonoBehaviour {
 	void Start () {
 
         //Ray that holds the complete crosshair area, handles what we are looking at
-        vec.x = Screen.width / 2f;
-        vec.y = Screen.height / 2f;
-        vec.z = 0;
+        screenCentre.x = Screen.width / 2f;
+        screenCentre.y = Screen.height / 2f;
+        screenCentre.z = 0;
 
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-        ray = camera.ScreenPointToRay(vec); 
+        ray = camera.ScreenPointToRay(screenCentre); 
         //If it detects something on the look area it continues
         if (Physics.Raycast(ray, out hit, maxDistance))
         {

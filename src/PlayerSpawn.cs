@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Script that randomly spawns players on a specific spawn position
@@ -16,31 +17,31 @@ public class PlayerSpawn : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 
-        System.Collections.Generic.List<int> ints = new System.Collections.Generic.List<int>();
+        List<int> usedKeySpawns = new List<int>();
 
         for (int i = 0; i < Keys.Length; i++)
         {
 
             int value = Random.Range(0, KeySpawns.Length);
 
-            if (ints == null)
+            if (usedKeySpawns == null)
             {
-                ints.Add(value);
+                usedKeySpawns.Add(value);
             }
 
-            if (ints.Contains(value))
+            if (usedKeySpawns.Contains(value))
             {
                 // Redraws until an unused spawn index is found. Once every spawn is taken it
                 // stops, so with more Keys than KeySpawns positions repeat.
-                while (ints.Contains(value) && ints.Count < KeySpawns.Length)
+                while (usedKeySpawns.Contains(value) && usedKeySpawns.Count < KeySpawns.Length)
                 {
                     value = Random.Range(0, KeySpawns.Length);
                 }
 
-                ints.Add(value);
+                usedKeySpawns.Add(value);
             }else
             {
-                ints.Add(value);
+                usedKeySpawns.Add(value);
             }
 
             Keys[i].position = new Vector3(KeySpawns[value].position.x, 1.5f, KeySpawns[value].position.z);
@@ -50,12 +51,12 @@ public class PlayerSpawn : MonoBehaviour {
 
         // One index picks both spawns, so EnemySpawnerArray must be at least as long as
         // SpawnerArray.
-        int num = Random.Range(0, SpawnerArray.Length);
+        int spawnIndex = Random.Range(0, SpawnerArray.Length);
 
 
         // Translate adds the spawn's x and z as an offset in the player's local space.
-        player.Translate(SpawnerArray[num].position.x, 0, SpawnerArray[num].position.z);
-        Enemy.position = new Vector3(EnemySpawnerArray[num].position.x, 0.25f, EnemySpawnerArray[num].position.z);
+        player.Translate(SpawnerArray[spawnIndex].position.x, 0, SpawnerArray[spawnIndex].position.z);
+        Enemy.position = new Vector3(EnemySpawnerArray[spawnIndex].position.x, 0.25f, EnemySpawnerArray[spawnIndex].position.z);
        
 	
 	}
