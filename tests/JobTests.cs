@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the design, played through the example's scenes.
+// One test for each thing the game does, played through the example's scenes.
 public class JobTests : Scenes
 {
     [Fact]
